@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Init does nothing and IsCurrentlyActive is false unless a subclass overrides them.
+/// Init and Restore do nothing and IsCurrentlyActive is false unless a subclass overrides them.
 /// </summary>
 public class DealBase : ScriptableObject {
     public virtual void Init()
@@ -12,5 +12,9 @@ public class DealBase : ScriptableObject {
     public virtual bool IsCurrentlyActive()
     {
         return false;
+    }
+
+    public virtual void Restore()
+    {
     }
 }

@@ -1,0 +1,8 @@
+public enum BattleTypeEnum
+{
+    Battle,
+    Ducks,
+    OnlinePVP,
+    Tournament,
+    Tutorial,
+}

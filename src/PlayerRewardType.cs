@@ -1,0 +1,13 @@
+public enum PlayerRewardType
+{
+    Win,
+    TryHard,
+    Headshot,
+    Fatality,
+    Gladiator,
+    DuckHunter,
+    GoldCollector,
+    BountyHunter,
+    ZombieFamily,
+    Characters,
+}

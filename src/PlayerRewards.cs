@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[CreateAssetMenu]
+public class PlayerRewards : ScriptableObject
+{
+    public List<PlayerReward> List;
+}

@@ -1,0 +1,5 @@
+using UnityEngine.UI.Extensions;
+
+public class TournamentSelectionScreen : SimpleMenu<TournamentSelectionScreen>
+{
+}
