@@ -1,0 +1,162 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI.Extensions;
+using Xunit;
+
+public class MenuTests
+{
+    static MainMenuButton ModeButton(MainMenuButton.MainMenuButtonType type) =>
+        Object.FindObjectsOfType<MainMenuButton>().First(b => b.ButtonType == type);
+
+    [Fact]
+    public void ModeButtonsSetTheGameTypeOpenTheirScreenAndSaveThePress()
+    {
+        Play.Start("Menu");
+        var menu = MainMenuScreen.Instance;
+
+        menu.OnBirdsPressed();
+        Assert.Equal(BattleTypeEnum.Ducks, Play.Game.SelectedGameType);
+        Assert.True(CharacterSelectionScreen.Instance.isActiveAndEnabled);
+        menu.OnMultiplayerPressed();
+        Assert.Equal(BattleTypeEnum.OnlinePVP, Play.Game.SelectedGameType);
+        menu.OnTournamentPressed();
+        Assert.Equal(BattleTypeEnum.Tournament, Play.Game.SelectedGameType);
+        Assert.True(TournamentSelectionScreen.Instance.isActiveAndEnabled);
+        menu.OnPlayPressed();
+        Assert.Equal(BattleTypeEnum.Battle, Play.Game.SelectedGameType);
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { "IsDucksButtonPressed", "IsMultiplayerButtonPressed", "IsTournamentButtonPressed" }.Select(k => PlayerPrefs.GetInt(k)));
+    }
+
+    [Fact]
+    public void AModeStaysLockedWithItsWinsUntilTheyAreReached()
+    {
+        Play.Start("Menu");
+        var birds = ModeButton(MainMenuButton.MainMenuButtonType.Birds);
+        Assert.False(birds.Button.interactable);
+        Assert.Equal("0/3 Wins", birds.LabelText.text);
+        Assert.Equal("Play", ModeButton(MainMenuButton.MainMenuButtonType.Play).LabelText.text);
+
+        Play.Statistics.WinsCount = 3;
+        Play.Statistics.OldWinsCount = 3;
+        MainMenuScreen.Instance.gameObject.SetActive(false);
+        MainMenuScreen.Instance.gameObject.SetActive(true);
+        Assert.True(birds.Button.interactable);
+        Assert.Equal("Birds", birds.LabelText.text);
+        Assert.Equal("Click_me", birds.SkeletonAnimation.AnimationState.Current);
+    }
+
+    [Fact]
+    public void ReachingAModesWinsPlaysItsUnlock()
+    {
+        Play.Start("Menu", setup: () =>
+        {
+            Play.Statistics.WinsCount = 3;
+            Play.Statistics.OldWinsCount = 2;
+        });
+        var birds = ModeButton(MainMenuButton.MainMenuButtonType.Birds);
+        Program.Run(1f);
+        Assert.Equal("Unlock", birds.SkeletonAnimation.AnimationState.Current);
+        Assert.Contains("IsUnlock", birds.PlayAnimator.Triggers);
+        Assert.Equal("3/5 Wins", ModeButton(MainMenuButton.MainMenuButtonType.Multiplayer).LabelText.text);
+    }
+
+    [Fact]
+    public void PurchaseButtonsFollowThePurchases()
+    {
+        Play.Start("Menu");
+        var menu = MainMenuScreen.Instance;
+        Play.Statistics.IsNoAdsPurchased = true;
+        menu.RefreshButtons();
+        Assert.False(menu.NoAdsButton.activeSelf);
+        Assert.True(menu.DiamondMembershipButton.activeSelf);
+
+        Play.Statistics.IsNoAdsPurchased = false;
+        Play.Statistics.AdsRemoved = true;
+        menu.RefreshButtons();
+        Assert.False(Play.Statistics.AdsRemoved);
+
+        CustomPlayerPrefs.SetDateTime("DiamondMembershipExpiredDate", System.DateTime.Now.AddHours(1));
+        menu.RefreshButtons();
+        Assert.False(menu.DiamondMembershipButton.activeSelf);
+        Assert.True(Play.Statistics.AdsRemoved);
+    }
+
+    [Fact]
+    public void BackInTheMainMenuQuits()
+    {
+        Play.Start("Menu");
+        var quit = false;
+        System.Action onQuit = () => quit = true;
+        Host.QuitRequested += onQuit;
+        Menu.Back();
+        Host.QuitRequested -= onQuit;
+        Assert.True(quit);
+    }
+
+    [Fact]
+    public void SettingsTogglesShowOnOrOffAndAreSaved()
+    {
+        Play.Start("Menu");
+        SettingsScreen.Show();
+        var settings = SettingsScreen.Instance;
+        Assert.Equal("Sound: On", settings.SoundText.text);
+        settings.ToggleSound();
+        settings.ToggleMusic();
+        settings.ToggleBlood();
+        settings.ToggleNotifications();
+        Assert.Equal(new[] { "Sound: Off", "Music: Off", "Blood: Off", "Notifications: Off" },
+            new[] { settings.SoundText, settings.MusicText, settings.BloodText, settings.NotificationsText }.Select(t => t.text));
+        Assert.True(Singleton<SoundManager>.Instance.Source.mute);
+
+        Menu.Back();
+        SettingsScreen.Show();
+        Assert.Equal("Blood: Off", SettingsScreen.Instance.BloodText.text);
+        SettingsScreen.Instance.ToggleNotifications();
+        Assert.Equal("Notifications: On", SettingsScreen.Instance.NotificationsText.text);
+        Assert.False(Play.Game.SoundEnabled || Play.Game.MusicEnabled);
+    }
+
+    [Fact]
+    public void SettingsLinksOpenMailAndThePage()
+    {
+        Play.Start("Menu");
+        SettingsScreen.Show();
+        string url = null;
+        System.Action<string> opened = u => url = u;
+        Host.UrlOpened += opened;
+        SettingsScreen.Instance.SendBugReport();
+        Assert.Equal("mailto:support@example.com?subject=Bug%20report%20from%20the%20game", url);
+        SettingsScreen.Instance.GoFacebook();
+        Host.UrlOpened -= opened;
+        Assert.Equal(SettingsScreen.Instance.FacebookURL, url);
+    }
+
+    [Fact]
+    public void TheSecretCodeOpensTheDebugMenu()
+    {
+        Play.Start("Menu");
+        SettingsScreen.Show();
+        foreach (var c in "LRRLRLL")
+            SettingsScreen.Instance.CodeInput(c.ToString());
+        Assert.NotNull(MainMenuScreen.Instance);
+        var log = Play.Log(() =>
+        {
+            SettingsScreen.Instance.CodeInput("L");
+            Program.Run(0.02f);
+        });
+        Assert.Contains("Scene DebugMenu", log);
+    }
+
+    [Fact]
+    public void RestoringPurchasesCompletesWithNothingOwned()
+    {
+        Play.Start("Menu");
+        SettingsScreen.Show();
+        var log = Play.Log(() => SettingsScreen.Instance.RestorePurchases());
+        Assert.Contains("All purchases have been restored successfully.", log);
+        var messages = Play.Game.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToList();
+        Assert.Equal(new[] { "Purchase Restore", "Purchases restored" }, messages);
+        Assert.False(Play.Game.Config.GameSettings.GetCharacter("Ninja").Opened);
+        Assert.False(Play.Statistics.IsNoAdsPurchased);
+    }
+}
