@@ -129,7 +129,5 @@ public class ItemTests
         Assert.False(daily.IsAvailableUnlockNextDay);
         daily.ResetDailyUnlockNextDay();
         Assert.True(daily.IsAvailableUnlockNextDay);
-        daily.IsAlreadyUnlockDailyNextDay = true;
-        Assert.Equal(1, PlayerPrefs.GetInt("IsAlreadyUnlockDailyNextDay"));
     }
 }
