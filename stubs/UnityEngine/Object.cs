@@ -109,8 +109,7 @@ namespace UnityEngine
                 obj.destroyed = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            GameObject.Active().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object =>
             GameObject.Active().SelectMany(g => g.components).OfType<T>().ToArray();
