@@ -55,7 +55,10 @@ public static class Program
             case null:
                 break;
             case "tap":
-                Tap(words[1], string.Join(" ", words.Skip(2)));
+                Tap(words[1]);
+                break;
+            case "menu":
+                RunContextMenu(words[1]);
                 break;
             case "drag":
                 Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4]));
@@ -73,28 +76,44 @@ public static class Program
                 PrintScreen();
                 break;
             default:
-                Console.WriteLine("Commands: tap Type[#n].Method [arg] | drag x1 y1 x2 y2 | wait s | back | scene Name | screen");
+                Console.WriteLine("Commands: tap Name[#n] | menu Type[#n].Method | drag x1 y1 x2 y2 | wait s | back | scene Name | screen");
                 break;
         }
     }
 
-    /// <summary>Calls a public method of the n-th active component of a type, as a button does.</summary>
-    static void Tap(string target, string arg)
+    static (string name, int n) Numbered(string target)
     {
-        var dot = target.LastIndexOf('.');
-        var type = target.Substring(0, dot).Split('#');
-        var n = type.Length > 1 ? int.Parse(type[1]) : 1;
-        var component = Object.FindObjectsOfType<Component>().Where(c => c.GetType().Name == type[0]).ElementAtOrDefault(n - 1);
-        if (component == null)
+        var parts = target.Split('#');
+        return (parts[0], parts.Length > 1 ? int.Parse(parts[1]) : 1);
+    }
+
+    /// <summary>Clicks the n-th active button of that name as `screen` lists it.</summary>
+    static void Tap(string target)
+    {
+        var (name, n) = Numbered(target);
+        var button = Object.FindObjectsOfType<Button>().Where(b => b.name == name).ElementAtOrDefault(n - 1);
+        if (button == null)
         {
-            Console.WriteLine("No active " + target.Substring(0, dot));
+            Console.WriteLine("No active button " + target);
             return;
         }
-        var method = component.GetType().GetMethods().First(m => m.Name == target.Substring(dot + 1)
-            && (m.GetParameters().Length == (arg == "" ? 0 : 1) || m.GetParameters().FirstOrDefault()?.ParameterType == typeof(PointerEventData)));
-        var args = method.GetParameters().Select(p => p.ParameterType == typeof(PointerEventData)
-            ? new PointerEventData(EventSystem.current) : Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-        method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
+        foreach (var handler in button.gameObject.GetComponents<IPointerClickHandler>())
+            handler.OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
+    /// <summary>Runs a [ContextMenu] method of the n-th active component of a type, as the editor's context menu does.</summary>
+    static void RunContextMenu(string target)
+    {
+        var dot = target.LastIndexOf('.');
+        var (type, n) = Numbered(target.Substring(0, Math.Max(dot, 0)));
+        var component = Object.FindObjectsOfType<Component>().Where(c => c.GetType().Name == type).ElementAtOrDefault(n - 1);
+        var method = component?.GetType().GetMethod(target.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+        if (method?.GetCustomAttribute<ContextMenu>() == null)
+        {
+            Console.WriteLine("No context menu item " + target);
+            return;
+        }
+        method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, null, null);
     }
 
     /// <summary>Touches the screen at x1,y1 (pixels of 1280x720), moves to x2,y2 and lifts.</summary>
@@ -117,7 +136,10 @@ public static class Program
             foreach (var text in canvas.GetComponentsInChildren<Text>().Where(t => t.text != ""))
                 Console.WriteLine("  \"" + text.text + "\"");
             foreach (var button in canvas.GetComponentsInChildren<Button>())
-                Console.WriteLine("  [Button#" + (buttons.IndexOf(button) + 1) + " " + button.name + (button.interactable ? "]" : ", disabled]"));
+            {
+                var named = buttons.Where(b => b.name == button.name).ToList();
+                Console.WriteLine("  [" + button.name + (named.Count > 1 ? "#" + (named.IndexOf(button) + 1) : "") + (button.interactable ? "]" : ", disabled]"));
+            }
         }
     }
 }

@@ -1,8 +1,10 @@
 // Does the Unity editor's part: builds the game's Menu and Battle scenes as their scene files would
-// load, with the Inspector's references, and registers the menu prefabs. Art and animation are
-// blank objects.
+// load, with the Inspector's references and button wiring, and registers the menu prefabs. Art is
+// blank objects; the only animation clips are the mode buttons' events.
 using Spine.Unity;
+using UnityEditor.Events;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 
@@ -42,6 +44,14 @@ public static class Scenes
         return label;
     }
 
+    /// <summary>A button whose click calls the method, as the Inspector wires its onClick.</summary>
+    static Button Wire(GameObject go, UnityAction call)
+    {
+        var button = go.AddComponent<Button>();
+        UnityEventTools.AddPersistentListener(button.onClick, call);
+        return button;
+    }
+
     static T Prefab<T>(string name) where T : Component
     {
         var root = Node(name, prefabs);
@@ -72,7 +82,7 @@ public static class Scenes
 
         var item = Prefab<IAPItem>("IAPItem");
         var go = item.gameObject;
-        item.MainButton = go.AddComponent<Button>();
+        item.MainButton = Wire(go, item.Buy);
         item.BackgroundImage = Add<Image>("Background", go);
         item.IconImage = Add<Image>("Icon", go);
         item.SaleImage = Add<Image>("Sale", go);
@@ -90,11 +100,16 @@ public static class Scenes
         BuildMainMenu();
 
         var settings = Prefab<SettingsScreen>("SettingsScreen");
-        settings.SoundText = Label("Sound", settings.gameObject, "Sound: {0}");
-        settings.MusicText = Label("Music", settings.gameObject, "Music: {0}");
-        settings.BloodText = Label("Blood", settings.gameObject, "Blood: {0}");
-        settings.NotificationsText = Label("Notifications", settings.gameObject, "Notifications: {0}");
-        settings.RestorePurchasesButton = Add<Button>("RestorePurchases", settings.gameObject);
+        go = settings.gameObject;
+        Wire((settings.SoundText = Label("Sound", go, "Sound: {0}")).gameObject, settings.ToggleSound);
+        Wire((settings.MusicText = Label("Music", go, "Music: {0}")).gameObject, settings.ToggleMusic);
+        Wire((settings.BloodText = Label("Blood", go, "Blood: {0}")).gameObject, settings.ToggleBlood);
+        Wire((settings.NotificationsText = Label("Notifications", go, "Notifications: {0}")).gameObject, settings.ToggleNotifications);
+        Wire(Node("BugReport", go), settings.SendBugReport);
+        Wire(Node("Facebook", go), settings.GoFacebook);
+        foreach (var c in new[] { "R", "L" })
+            UnityEventTools.AddStringPersistentListener(Add<Button>(c, go).onClick, settings.CodeInput, c);
+        settings.RestorePurchasesButton = Wire(Node("RestorePurchases", go), settings.RestorePurchases);
 
         var shop = Prefab<IAPScreen>("IAPScreen");
         shop.IAPItemPrefab = iapItem;
@@ -107,9 +122,10 @@ public static class Scenes
         noAds.DiscountText = Label("Discount", noAds.gameObject).gameObject;
         noAds.CrossLine = Add<Image>("CrossLine", noAds.gameObject).gameObject;
         noAds.NoConnectionText = Label("NoConnection", noAds.gameObject, "No connection").gameObject;
-        Add<Button>("Buy", noAds.gameObject);
+        Wire(Node("Buy", noAds.gameObject), noAds.OnClickBuy);
 
-        Add<Button>("Start", Prefab<CharacterSelectionScreen>("CharacterSelectionScreen").gameObject);
+        var selection = Prefab<CharacterSelectionScreen>("CharacterSelectionScreen");
+        Wire(Node("Start", selection.gameObject), selection.StartBattle);
         Prefab<TournamentSelectionScreen>("TournamentSelectionScreen");
         Prefab<EndGameScreen>("EndGameScreen");
     }
@@ -118,22 +134,27 @@ public static class Scenes
     {
         var menu = Prefab<MainMenuScreen>("MainMenuScreen");
         var go = menu.gameObject;
-        foreach (var type in new[] { MainMenuButton.MainMenuButtonType.Play, MainMenuButton.MainMenuButtonType.Birds,
-                     MainMenuButton.MainMenuButtonType.Multiplayer, MainMenuButton.MainMenuButtonType.Tournament })
+        foreach (var (type, pressed) in new (MainMenuButton.MainMenuButtonType, UnityAction)[] {
+                     (MainMenuButton.MainMenuButtonType.Play, menu.OnPlayPressed), (MainMenuButton.MainMenuButtonType.Birds, menu.OnBirdsPressed),
+                     (MainMenuButton.MainMenuButtonType.Multiplayer, menu.OnMultiplayerPressed), (MainMenuButton.MainMenuButtonType.Tournament, menu.OnTournamentPressed) })
         {
             var button = Add<MainMenuButton>(type + "Button", go);
             button.ButtonType = type;
-            button.Button = button.gameObject.AddComponent<Button>();
+            button.Button = Wire(button.gameObject, pressed);
             button.PlayAnimator = button.gameObject.AddComponent<Animator>();
+            button.PlayAnimator.Clips["IsCounter"] = new[] { "CounterUp" };
+            button.PlayAnimator.Clips["IsUnlock"] = new[] { "CounterUp", "UnlockEnd", "UnlockEndAnimation" };
             button.LabelText = Label("Label", button.gameObject);
             button.Icon = Add<Image>("Icon", button.gameObject);
             button.Lock = Add<Image>("Lock", button.gameObject);
             button.SkeletonAnimation = Add<SkeletonAnimation>("Skeleton", button.gameObject);
             button.SkeletonAnimation.gameObject.AddComponent<MeshRenderer>();
         }
-        menu.NoAdsButton = Add<Button>("NoAdsButton", go).gameObject;
-        menu.DiamondMembershipButton = Add<Button>("DiamondMembershipButton", go).gameObject;
-        Add<OpenIAPButton>("OpenIAPButton", go).gameObject.AddComponent<Button>();
+        Wire(Node("SettingsButton", go), menu.OnSettingsPressed);
+        menu.NoAdsButton = Wire(Node("NoAdsButton", go), menu.OnNoAdsPressed).gameObject;
+        menu.DiamondMembershipButton = Wire(Node("DiamondMembershipButton", go), menu.OnDiamondMembershipPressed).gameObject;
+        var shop = Add<OpenIAPButton>("OpenIAPButton", go);
+        Wire(shop.gameObject, shop.OpenIAP);
         Add<OpenLeaderboardButton>("LeaderboardButton", go).gameObject.AddComponent<Button>();
         Add<StubGoldLabel>("Gold", go).gameObject.AddComponent<Text>();
         var particles = Add<GoldParticles>("GoldParticles", go);
@@ -157,13 +178,14 @@ public static class Scenes
     static void BuildMenu()
     {
         var camera = Add<Camera>("Main Camera", null).gameObject;
+        var player = Add<Player>("Player", null).gameObject;
         var splash = SceneScreen<SplashScreen>("SplashScreen").gameObject;
         var start = SceneScreen<StartScreen>("StartScreen").gameObject;
         var character = Node("CurrentCharacter", null);
         character.AddComponent<CurrentCharacterShowcase>().SpineController = Skeleton(character);
         var persistent = SceneScreen<PersistentScreen>("PersistentScreen").gameObject;
         Add<StubGoldLabel>("Gold", persistent).gameObject.AddComponent<Text>();
-        foreach (var root in new[] { camera, splash, start, character, persistent })
+        foreach (var root in new[] { camera, player, splash, start, character, persistent })
             root.SetActive(true);
     }
 
@@ -227,6 +249,7 @@ public static class Scenes
         manager.CamControl = camera.gameObject.AddComponent<CamControl>();
         manager.AimController = aim;
         manager.CurrentPlayerPanel = panel;
+        Wire(Node("Leave", ui), manager.LeaveBattle);
         foreach (var root in new Component[] { camera, ground.transform, player, bot, ui.transform, aim, manager })
             root.gameObject.SetActive(true);
     }

@@ -9,7 +9,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
     public static bool InstanceCreated
     {
-        get { return _instance != null; }
+        get { return _instance != null || FindObjectOfType<T>() != null; }
     }
 
     public static T Instance

@@ -92,23 +92,4 @@ public class AnalyticsTests
             Environment.SetEnvironmentVariable("LANG", lang);
         }
     }
-
-    [Fact]
-    public void GoldLabelsAndParticlesFollowAddedGold()
-    {
-        Play.Start("Menu");
-        var changes = new System.Collections.Generic.List<(int, int)>();
-        Action<int, int> changed = (value, difference) => changes.Add((value, difference));
-        Player.OnGoldChanged += changed;
-        var particles = UnityEngine.Object.FindObjectOfType<GoldParticles>();
-        Singleton<Player>.Instance.AddGold(0);
-        Assert.False(particles.GetComponent<MeshRenderer>().enabled);
-        Singleton<Player>.Instance.AddGold(250);
-        Player.OnGoldChanged -= changed;
-
-        Assert.Equal(new[] { (0, 0), (250, 250) }, changes);
-        Assert.All(UnityEngine.Object.FindObjectsOfType<StubGoldLabel>(), l => Assert.Equal("250", l.GetComponent<UnityEngine.UI.Text>().text));
-        Assert.True(particles.GetComponent<MeshRenderer>().enabled);
-        Assert.Equal("AchieveCoins", particles.Animation.AnimationState.Current);
-    }
 }

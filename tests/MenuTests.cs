@@ -1,5 +1,7 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using Xunit;
 
@@ -35,29 +37,55 @@ public class MenuTests
         Assert.False(birds.Button.interactable);
         Assert.Equal("0/3 Wins", birds.LabelText.text);
         Assert.Equal("Play", ModeButton(MainMenuButton.MainMenuButtonType.Play).LabelText.text);
-
-        Play.Statistics.WinsCount = 3;
-        Play.Statistics.OldWinsCount = 3;
-        MainMenuScreen.Instance.gameObject.SetActive(false);
-        MainMenuScreen.Instance.gameObject.SetActive(true);
-        Assert.True(birds.Button.interactable);
-        Assert.Equal("Birds", birds.LabelText.text);
-        Assert.Equal("Click_me", birds.SkeletonAnimation.AnimationState.Current);
     }
 
     [Fact]
-    public void ReachingAModesWinsPlaysItsUnlock()
+    public void WinsCountUpOnAModeThenUnlockItForGood()
     {
         Play.Start("Menu", setup: () =>
         {
-            Play.Statistics.WinsCount = 3;
-            Play.Statistics.OldWinsCount = 2;
+            Play.Statistics.WinsCount = 2;
+            Play.Statistics.OldWinsCount = 1;
         });
+        Assert.Equal("1/3 Wins", ModeButton(MainMenuButton.MainMenuButtonType.Birds).LabelText.text);
+        Program.Run(2.1f);
+        Assert.Equal("2/3 Wins", ModeButton(MainMenuButton.MainMenuButtonType.Birds).LabelText.text);
+        Assert.Equal(2, PlayerPrefs.GetInt("OldWinsCount"));
+
+        Play.Statistics.WinsCount = 3;
+        SceneManager.LoadScene("Menu");
+        Program.Run(2.3f);
         var birds = ModeButton(MainMenuButton.MainMenuButtonType.Birds);
-        Program.Run(1f);
-        Assert.Equal("Unlock", birds.SkeletonAnimation.AnimationState.Current);
         Assert.Contains("IsUnlock", birds.PlayAnimator.Triggers);
+        Assert.Equal(("Birds", 3, true), (birds.LabelText.text, PlayerPrefs.GetInt("OldWinsCount"), birds.Button.interactable));
         Assert.Equal("3/5 Wins", ModeButton(MainMenuButton.MainMenuButtonType.Multiplayer).LabelText.text);
+
+        SceneManager.LoadScene("Menu");
+        Program.Run(1.2f);
+        birds = ModeButton(MainMenuButton.MainMenuButtonType.Birds);
+        Assert.Empty(birds.PlayAnimator.Triggers);
+        Assert.Equal(("Birds", true, "Click_me"), (birds.LabelText.text, birds.Button.interactable, birds.SkeletonAnimation.AnimationState.Current));
+    }
+
+    [Fact]
+    public void GoldLabelsShowTheSavedGoldAndFollowAddedGold()
+    {
+        Play.Start("Menu", setup: () => CustomPlayerPrefs.SetInt("Gold", 50));
+        var labels = Object.FindObjectsOfType<StubGoldLabel>().Select(l => l.GetComponent<Text>()).ToList();
+        Assert.Equal(new[] { "50", "50" }, labels.Select(l => l.text));
+        var changes = new System.Collections.Generic.List<(int, int)>();
+        System.Action<int, int> changed = (value, difference) => changes.Add((value, difference));
+        Player.OnGoldChanged += changed;
+        var particles = Object.FindObjectOfType<GoldParticles>();
+        Singleton<Player>.Instance.AddGold(-50);
+        Assert.False(particles.GetComponent<MeshRenderer>().enabled);
+        Singleton<Player>.Instance.AddGold(250);
+        Player.OnGoldChanged -= changed;
+
+        Assert.Equal(new[] { (0, -50), (250, 250) }, changes);
+        Assert.Equal(new[] { "250", "250" }, labels.Select(l => l.text));
+        Assert.True(particles.GetComponent<MeshRenderer>().enabled);
+        Assert.Equal("AchieveCoins", particles.Animation.AnimationState.Current);
     }
 
     [Fact]

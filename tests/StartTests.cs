@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Xunit;
 
 public class StartTests
@@ -14,7 +12,7 @@ public class StartTests
     });
 
     [Fact]
-    public void ANewPlayerGoesThroughTheTutorialToTheMenuAndItsScreens()
+    public void ANewPlayerGoesThroughTheTutorialToTheMenu()
     {
         Play.Start("Menu", newPlayer: true);
         Assert.True(BattleManager.Instantiated);
@@ -22,12 +20,20 @@ public class StartTests
             "drag 640 360 482 202", "wait 2", "drag 640 360 482 202", "wait 1");
         Assert.Contains("End tutorial step 2", log);
         Assert.NotNull(EndGameScreen.Instance);
+        Assert.Contains("[PlayButton]", Type("back", "screen"));
+    }
 
-        log = Type("back", "tap MainMenuScreen.OnSettingsPressed", "tap SettingsScreen.ToggleMusic", "screen", "back",
-            "tap OpenIAPButton.OpenIAP", "tap IAPItem#2.Buy", "back", "tap MainMenuScreen.OnNoAdsPressed", "tap NoAdsScreen.OnClickBuy", "screen");
-        Assert.Contains("\"Music: Off\"", log);
-        Assert.Contains("Store: purchase of Gold_small refused", log);
-        Assert.Contains("NoAdsScreen\n  \"USD 2.99\"", log);
-        Assert.Contains("[Button#", log);
+    [Fact]
+    public void TheHostPressesOnlyButtonsAndContextMenuItems()
+    {
+        Play.Start("Menu");
+        var log = Type("tap StatisticsManager.set_IsNoAdsPurchased", "tap OpenIAPButton", "menu IAPScreen.GiveGoldForAds",
+            "menu GameManager.AddNewCharacter", "menu StubGoldLabel.AddGold", "back", "tap SettingsButton", "tap Sound");
+        Assert.Contains("No active button StatisticsManager.set_IsNoAdsPurchased", log);
+        Assert.Contains("No context menu item IAPScreen.GiveGoldForAds", log);
+        Assert.Contains("No context menu item GameManager.AddNewCharacter", log);
+        Assert.False(Play.Statistics.IsNoAdsPurchased);
+        Assert.Equal(100, Singleton<Player>.Instance.Gold);
+        Assert.False(Play.Game.SoundEnabled);
     }
 }

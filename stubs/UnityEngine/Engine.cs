@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json;
 
 namespace UnityEngine
@@ -165,14 +166,38 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    /// <summary>Records the triggers set and the bools' values.</summary>
+    /// <summary>
+    /// Records the triggers set and the bools' values. A trigger whose state has a clip plays it:
+    /// when the clip ends, a second later, its animation events are called by name on the
+    /// GameObject, unless the Animator was disabled meanwhile.
+    /// </summary>
     public class Animator : Behaviour
     {
+        public const float ClipLength = 1f;
         public readonly List<string> Triggers = new List<string>();
         public readonly Dictionary<string, bool> Bools = new Dictionary<string, bool>();
+        /// <summary>The animation events of the clip each trigger's state plays; set by the host.</summary>
+        public readonly Dictionary<string, string[]> Clips = new Dictionary<string, string[]>();
+        string[] playing;
 
-        public void SetTrigger(string name) => Triggers.Add(name);
+        public void SetTrigger(string name)
+        {
+            Triggers.Add(name);
+            if (Clips.TryGetValue(name, out playing))
+                Host.invokes.Add((this, nameof(ClipEnd), Time.time + ClipLength));
+        }
+
         public void SetBool(string name, bool value) => Bools[name] = value;
+
+        void ClipEnd()
+        {
+            var events = playing;
+            playing = null;
+            if (events != null && isActiveAndEnabled)
+                foreach (var e in events)
+                    foreach (var b in gameObject.GetComponents<MonoBehaviour>())
+                        Host.Send(b, e);
+        }
     }
 
     /// <summary>Editor drawing: nothing is drawn in a player.</summary>
@@ -225,12 +250,47 @@ namespace UnityEngine.SceneManagement
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
 
+    /// <summary>
+    /// Persistent listeners are the Inspector's wiring: a target, its method and an argument,
+    /// pointed at the clone's objects when the owner is instantiated. Runtime listeners are code's.
+    /// </summary>
     public class UnityEvent
     {
+        internal List<(Delegate call, object[] args)> persistent = new List<(Delegate, object[])>();
         event UnityAction listeners = () => { };
 
         public void AddListener(UnityAction call) => listeners += call;
-        public void Invoke() => listeners();
+
+        public void Invoke()
+        {
+            foreach (var (call, args) in persistent)
+                call.DynamicInvoke(args);
+            listeners();
+        }
+
+        internal UnityEvent Clone(Dictionary<Object, Object> map)
+        {
+            var copy = (UnityEvent)MemberwiseClone();
+            copy.persistent = persistent.Select(p => (p.call.Target is Object o && map.TryGetValue(o, out var mapped)
+                ? Delegate.CreateDelegate(p.call.GetType(), mapped, p.call.Method) : p.call, p.args)).ToList();
+            return copy;
+        }
+    }
+}
+
+namespace UnityEditor.Events
+{
+    using UnityEngine.Events;
+
+    /// <summary>The editor's wiring of persistent listeners, as the Inspector saves it.</summary>
+    public static class UnityEventTools
+    {
+        public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) =>
+            unityEvent.persistent.Add((call, new object[0]));
+
+        public static void AddStringPersistentListener(UnityEvent unityEvent, UnityAction<string> call, string argument) =>
+            unityEvent.persistent.Add((call, new object[] { argument }));
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop: the host program calls Frame to run one frame (Start,
-// FixedUpdate, Update, Invoke timers) and builds each scene that SceneManager.LoadScene asks for.
+// FixedUpdate, Update, Invoke timers and animation clip ends) and builds each scene that SceneManager.LoadScene asks for.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        internal static readonly List<(MonoBehaviour target, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
+        internal static readonly List<(Behaviour target, string method, float time)> invokes = new List<(Behaviour, string, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static string pendingScene;
 

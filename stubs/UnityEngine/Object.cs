@@ -71,6 +71,8 @@ namespace UnityEngine
                     var value = f.GetValue(c);
                     if (value is Object o && map.TryGetValue(o, out var mapped))
                         f.SetValue(c, mapped);
+                    else if (value is Events.UnityEvent unityEvent)
+                        f.SetValue(c, unityEvent.Clone(map));
                     else if (value is IList list && (f.FieldType.IsArray || f.FieldType.IsGenericType))
                     {
                         var copy = f.FieldType.IsArray ? (IList)((Array)list).Clone() : (IList)Activator.CreateInstance(f.FieldType, list);
@@ -162,6 +164,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         /// <summary>This object's own, then those of its active children, depth first.</summary>
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
