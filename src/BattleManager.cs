@@ -102,10 +102,13 @@ public class BattleManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Throws at 45 degrees with the speed that lands on the player, strayed by the difficulty.
+    /// Throws at 45 degrees with the speed that lands on the player, strayed by the difficulty;
+    /// only while the battle runs and the move is still the bot's.
     /// </summary>
     private void BotMove()
     {
+        if (!enabled || CurrentPlayer != PlayerB)
+            return;
         var origin = PlayerB.SpineController.WeaponOrigin.position;
         var target = PlayerA.transform.position;
         var dx = Mathf.Abs(target.x - origin.x);

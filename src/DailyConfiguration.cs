@@ -61,15 +61,11 @@ public class DailyConfiguration
     }
 
     /// <summary>
-    /// Advances, then wraps to 0 once the new day is the last index: with 7 days, 5 becomes 0.
+    /// Advances, and starts again at 0 after the last day: with 7 days, 6 becomes 0.
     /// </summary>
     public void NextDay()
     {
-        CustomPlayerPrefs.SetInt("DailyCurrentDay", CurrentDay + 1);
-        if (IsLastDay())
-        {
-            CustomPlayerPrefs.SetInt("DailyCurrentDay", 0);
-        }
+        CustomPlayerPrefs.SetInt("DailyCurrentDay", IsLastDay() ? 0 : CurrentDay + 1);
     }
 
     public void ClaimReward()

@@ -67,14 +67,18 @@ public class GameManager : Singleton<GameManager>
     }
 
     /// <summary>
-    /// A popup of that name, kept across scenes, that closes when it is clicked.
+    /// A popup of that name, kept across scenes, that closes when it is clicked; the membership
+    /// reward popup's click claims the member's coins.
     /// </summary>
     public GameObject ShowPopup(string name)
     {
         var popup = new GameObject(name);
         popup.transform.SetParent(transform);
         popup.AddComponent<Canvas>();
-        popup.AddComponent<Button>().onClick.AddListener(() => Destroy(popup));
+        var button = popup.AddComponent<Button>();
+        button.onClick.AddListener(() => Destroy(popup));
+        if (name == "MembershipRewardPopup")
+            button.onClick.AddListener(Singleton<StatisticsManager>.Instance.ClaimCoinsByDiamondMembership);
         return popup;
     }
 

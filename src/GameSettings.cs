@@ -16,6 +16,10 @@ public class GameSettings : ScriptableObject
     public bool IsEnabledFirstSessionVIP;
     public bool IsEnabledAppStartVIP;
     /// <summary>
+    /// Coins a member claims each day.
+    /// </summary>
+    public int DiamondMembershipCoins;
+    /// <summary>
     /// Places after which an interstitial may be shown.
     /// </summary>
     public List<string> InterstitialLocations;

@@ -5,11 +5,10 @@ public class SplashScreen : SimpleMenu<SplashScreen>
 {
 	private void Start()
 	{
-		// Splash analytics fire only on first run; the flag is then cleared.
+		// Splash analytics fire only on first run; the main menu clears the flag after its checks.
 		if (Singleton<GameManager>.Instance.FirstRun)
 		{
 			Singleton<AnalyticsManager>.Instance.ScreenChange(string.Empty, "splash");
-			Singleton<GameManager>.Instance.FirstRun = false;
 		}
 
 		GameAdManager.RemoveBanner();

@@ -65,11 +65,20 @@ public class StatisticsManager : Singleton<StatisticsManager>
     }
 
     /// <summary>
-    /// A member's coins wait in the membership reward popup; others have nothing to claim.
+    /// A member's coins wait in the membership reward popup until claimed that day; others have
+    /// nothing to claim.
     /// </summary>
     public bool IsClaimCoinsByDiamondMembership
     {
-        get { return !IsDiamondMembershipSubscribed; }
+        get { return !IsDiamondMembershipSubscribed || CustomPlayerPrefs.GetDateTime("DiamondMembershipClaimDate", DateTime.MinValue) == DateTime.Today; }
+    }
+
+    public void ClaimCoinsByDiamondMembership()
+    {
+        if (IsClaimCoinsByDiamondMembership)
+            return;
+        CustomPlayerPrefs.SetDateTime("DiamondMembershipClaimDate", DateTime.Today);
+        Singleton<Player>.Instance.AddGold(Singleton<GameManager>.Instance.Config.GameSettings.DiamondMembershipCoins);
     }
 
     /// <summary>

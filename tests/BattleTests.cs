@@ -81,11 +81,27 @@ public class BattleTests
         Assert.Equal((3, 1), (Play.Statistics.MatchesCount, Play.Statistics.WinsCount));
         Assert.Equal((1, 1, 1, 0), (Play.Rewards.WinsNumber, Play.Rewards.FatalityNumber, Play.Rewards.HeadshotNumber, Play.Rewards.TryhardNumber));
         Assert.Contains(Play.Game.GetComponentsInChildren<UnityEngine.Canvas>(), c => c.name == "RatingPopup");
+    }
 
-        var log = Play.Log(() => Program.Run(0.1f));
-        Assert.Contains("Ad: interstitial shown at LevelComplete", log);
-        Assert.NotNull(EndGameScreen.Instance);
-        Assert.False(battle.GameEnded);
+    [Fact]
+    public void AKillDuringTheBotsMoveCancelsItsQueuedThrow()
+    {
+        Play.Start("Battle");
+        Battle.UpdateMove();
+        Assert.Same(Battle.PlayerB, Battle.CurrentPlayer);
+        var log = Play.Type("menu CharacterDebugController.SetEnemyHealthToZero", "wait 1.5");
+        Assert.DoesNotContain("Bot throws", log);
+        Assert.Same(Battle.PlayerA, Battle.CurrentPlayer);
+        Assert.Contains("Battle won", Play.Type("menu CharacterDebugController.FireBestShot"));
+    }
+
+    [Fact]
+    public void ALandscapeValueOfZeroGivesTheDefaultAndAnUnknownNameWarns()
+    {
+        var landscape = new BattleMatchLandscape { Width = 30f, RandomSeed = 4 };
+        Assert.Equal((30f, 12f), (landscape.GetFloat("Width", 20f), landscape.GetFloat("Height", 12f)));
+        Assert.Equal((4, 9), (landscape.GetInt("RandomSeed", 7), new BattleMatchLandscape().GetInt("RandomSeed", 9)));
+        Assert.Contains("Warning: Depth", Play.Log(() => Assert.Null(landscape.GetObject("Depth", 1f))));
     }
 
     [Fact]

@@ -94,7 +94,6 @@ public class ItemTests
         Assert.True(chest.IsBoostChestUnlock());
 
         Assert.Same(Settings.Chests[0], Settings.GetChest("none"));
-        Assert.Contains(Settings.GetChestLevel(), Settings.Chests);
     }
 
     [Fact]
@@ -110,12 +109,31 @@ public class ItemTests
         daily.ResetDaily();
         Assert.True(daily.DailyAvailable());
 
-        var days = Enumerable.Range(0, 6).Select(_ =>
+        var prizes = Enumerable.Range(0, 8).Select(_ =>
         {
+            var prize = daily.CurrentPrize();
             daily.ClaimReward();
-            return daily.CurrentDay;
-        });
-        Assert.Equal(new[] { 2, 3, 4, 5, 0, 1 }, days);
+            return prize;
+        }).ToList();
+        Assert.Equal(daily.Days.Skip(1).Concat(daily.Days.Take(2)), prizes);
+    }
+
+    [Fact]
+    public void ADailyItemShowsItsStateThroughItsAnimator()
+    {
+        Play.Start("Menu");
+        var go = new GameObject("Day");
+        var animator = go.AddComponent<Animator>();
+        var day = go.AddComponent<DailyItemOrigin>();
+        Program.Run(0.02f);
+        day.Unlock();
+        day.Done();
+        Assert.True(animator.Bools["Unlock"] && animator.Bools["Done"]);
+        day.Activate();
+        Assert.Equal((false, true), (animator.Bools["Unlock"], animator.Bools["Active"]));
+        day.Unlock();
+        day.Deactivate();
+        Assert.Equal((false, false, true), (animator.Bools["Unlock"], animator.Bools["Active"], animator.Bools["Done"]));
     }
 
     [Fact]

@@ -163,28 +163,64 @@ public class MenuTests
     public void TheSecretCodeOpensTheDebugMenu()
     {
         Play.Start("Menu");
-        SettingsScreen.Show();
-        foreach (var c in "LRRLRLL")
-            SettingsScreen.Instance.CodeInput(c.ToString());
-        Assert.NotNull(MainMenuScreen.Instance);
-        var log = Play.Log(() =>
-        {
-            SettingsScreen.Instance.CodeInput("L");
-            Program.Run(0.02f);
-        });
-        Assert.Contains("Scene DebugMenu", log);
+        var log = Play.Type("tap SettingsButton", "tap L", "tap R", "tap R", "tap L", "tap R", "tap L", "tap L");
+        Assert.DoesNotContain("Scene", log);
+        Assert.NotNull(SettingsScreen.Instance);
+        Assert.Contains("Scene DebugMenu", Play.Type("tap L"));
+        Assert.True(SettingsScreen.Instance == null);
     }
 
     [Fact]
-    public void RestoringPurchasesCompletesWithNothingOwned()
+    public void RestoringPurchasesCompletesAndChangesNothing()
     {
         Play.Start("Menu");
         SettingsScreen.Show();
         var log = Play.Log(() => SettingsScreen.Instance.RestorePurchases());
         Assert.Contains("All purchases have been restored successfully.", log);
-        var messages = Play.Game.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToList();
+        var messages = Play.Game.GetComponentsInChildren<Text>().Select(t => t.text).ToList();
         Assert.Equal(new[] { "Purchase Restore", "Purchases restored" }, messages);
-        Assert.False(Play.Game.Config.GameSettings.GetCharacter("Ninja").Opened);
-        Assert.False(Play.Statistics.IsNoAdsPurchased);
+        Assert.Equal(0, Play.Game.Config.GameSettings.NumberOpenedCharacters());
+        Assert.True(Play.Game.CanShowAds());
+    }
+
+    [Fact]
+    public void AfterABattleTheMenuShowsTheEndScreenAndAnInterstitialButNotAfterTheTutorial()
+    {
+        foreach (var tutorial in new[] { false, true })
+        {
+            Play.Start("Battle", setup: () => Singleton<BattleConfiguration>.Instance.IsTutorial = tutorial);
+            var log = Play.Type("menu CharacterDebugController.SetEnemyHealthToZero", "menu CharacterDebugController.FireBestShot");
+            Assert.NotNull(EndGameScreen.Instance);
+            Assert.Equal(!tutorial, log.Contains("Ad: interstitial shown at LevelComplete"));
+        }
+    }
+
+    [Fact]
+    public void TheLeaderboardButtonShowsTheLeaderboard()
+    {
+        Play.Start("Menu");
+        Assert.Contains("Leaderboard: Top Killers", Play.Type("tap LeaderboardButton"));
+    }
+
+    [Fact]
+    public void TheMembershipPopupShowsAtTheFirstSessionWhenRemotelyOnAndAtEachLaterStart()
+    {
+        Play.Start("Menu", newPlayer: true, setup: () => Singleton<RSManager>.Instance.VIPScreenFirstStart = true);
+        Assert.False(BattleManager.Instantiated);
+        Assert.Contains("[DiamondMembershipPopup]", Play.Type("screen"));
+
+        Play.Start("Menu", setup: () => Play.Game.FirstSessionRun = false);
+        Assert.Contains("[DiamondMembershipPopup]", Play.Type("screen"));
+        Assert.DoesNotContain("[DiamondMembershipPopup]", Play.Type("tap DiamondMembershipPopup", "scene Menu", "screen"));
+    }
+
+    [Fact]
+    public void AMemberClaimsTheDailyCoinsFromTheRewardPopupOnce()
+    {
+        Play.Start("Menu", setup: () => CustomPlayerPrefs.SetDateTime("DiamondMembershipExpiredDate", System.DateTime.Now.AddHours(1)));
+        Assert.Single(Play.Game.GetComponentsInChildren<Canvas>(), c => c.name == "MembershipRewardPopup");
+        Play.Type("tap MembershipRewardPopup", "scene Menu", "wait 0.2");
+        Assert.Equal(200, Singleton<Player>.Instance.Gold);
+        Assert.Empty(Play.Game.GetComponentsInChildren<Canvas>());
     }
 }

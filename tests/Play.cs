@@ -29,6 +29,16 @@ static class Play
         Program.Run(0.2f);
     }
 
+    /// <summary>Types the host's commands, a tenth of a second apart, and returns what is printed.</summary>
+    public static string Type(params string[] lines) => Log(() =>
+    {
+        foreach (var line in lines)
+        {
+            Program.Command(line.Split(' '));
+            Program.Run(0.1f);
+        }
+    });
+
     public static string Log(Action action)
     {
         var console = Console.Out;

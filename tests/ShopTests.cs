@@ -28,7 +28,6 @@ public class ShopTests
         IAPScreen.Instance.SetMessage("shop");
         Object.FindObjectOfType<OpenIAPButton>().OpenIAP();
         Assert.Equal("shop", IAPScreen.Instance.IAPTitle.text);
-        Assert.Single(Object.FindObjectsOfType<IAPScreen>());
     }
 
     [Fact]

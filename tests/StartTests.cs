@@ -2,32 +2,23 @@ using Xunit;
 
 public class StartTests
 {
-    static string Type(params string[] lines) => Play.Log(() =>
-    {
-        foreach (var line in lines)
-        {
-            Program.Command(line.Split(' '));
-            Program.Run(0.1f);
-        }
-    });
-
     [Fact]
     public void ANewPlayerGoesThroughTheTutorialToTheMenu()
     {
         Play.Start("Menu", newPlayer: true);
         Assert.True(BattleManager.Instantiated);
-        var log = Type("drag 640 360 482 202", "wait 2", "drag 640 360 482 202", "wait 2", "drag 640 360 482 202", "wait 2",
+        var log = Play.Type("drag 640 360 482 202", "wait 2", "drag 640 360 482 202", "wait 2", "drag 640 360 482 202", "wait 2",
             "drag 640 360 482 202", "wait 2", "drag 640 360 482 202", "wait 1");
         Assert.Contains("End tutorial step 2", log);
         Assert.NotNull(EndGameScreen.Instance);
-        Assert.Contains("[PlayButton]", Type("back", "screen"));
+        Assert.Contains("[PlayButton]", Play.Type("back", "screen"));
     }
 
     [Fact]
     public void TheHostPressesOnlyButtonsAndContextMenuItems()
     {
         Play.Start("Menu");
-        var log = Type("tap StatisticsManager.set_IsNoAdsPurchased", "tap OpenIAPButton", "menu IAPScreen.GiveGoldForAds",
+        var log = Play.Type("tap StatisticsManager.set_IsNoAdsPurchased", "tap OpenIAPButton", "menu IAPScreen.GiveGoldForAds",
             "menu GameManager.AddNewCharacter", "menu StubGoldLabel.AddGold", "back", "tap SettingsButton", "tap Sound");
         Assert.Contains("No active button StatisticsManager.set_IsNoAdsPurchased", log);
         Assert.Contains("No context menu item IAPScreen.GiveGoldForAds", log);

@@ -96,7 +96,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Loads Resources/&lt;path&gt;.json beside the program into the asked type ("$type" names a
-    /// subclass); art with no such file gets a blank placeholder of that name.
+    /// subclass), or as a TextAsset its text; art with no such file gets a blank placeholder of that name.
     /// </summary>
     public static class Resources
     {
@@ -109,7 +109,9 @@ namespace UnityEngine
                 return (T)cached;
             var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
             T asset = null;
-            if (System.IO.File.Exists(file))
+            if (typeof(T) == typeof(TextAsset))
+                asset = (T)(Object)new TextAsset(System.IO.File.ReadAllText(file));
+            else if (System.IO.File.Exists(file))
                 asset = JsonConvert.DeserializeObject<T>(System.IO.File.ReadAllText(file), settings);
             else if (!typeof(ScriptableObject).IsAssignableFrom(typeof(T)))
                 asset = Activator.CreateInstance<T>();
@@ -149,6 +151,20 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
+    }
+
+    /// <summary>A text file among the resources.</summary>
+    public class TextAsset : Object
+    {
+        public TextAsset(string text) => this.text = text;
+
+        public string text { get; }
+    }
+
+    /// <summary>Hands on to Newtonsoft.</summary>
+    public static class JsonUtility
+    {
+        public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite);
     }
 
     public class Renderer : Component
