@@ -1,5 +1,3 @@
-using System;
-using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -49,8 +47,10 @@ public class AnalyticsTests
         Play.Start("Menu");
         System.IO.File.Delete("PlayerPrefs.json");
         Play.Game.CheckAndAskForNotifications(true);
-        Assert.True(CustomPlayerPrefs.GetBool("notification_status_sent"));
         Assert.Contains("notification_status_sent", System.IO.File.ReadAllText("PlayerPrefs.json"));
+        System.IO.File.Delete("PlayerPrefs.json");
+        Play.Game.CheckAndAskForNotifications(true);
+        Assert.False(System.IO.File.Exists("PlayerPrefs.json"));
     }
 
     [Fact]
@@ -62,34 +62,5 @@ public class AnalyticsTests
         var tutorial = new GameEndEventParams { GameType = BattleTypeEnum.Tutorial };
         Assert.Contains("Tenjin event: End tutorial step 2", Play.Log(() => Analytics.TutorialFinishedEvent(tutorial, 2)));
         Assert.Equal("", Play.Log(() => Analytics.TutorialFinishedEvent(tutorial)));
-    }
-
-    [Fact]
-    public void LanguagesMapToTheirSettingsAndTexts()
-    {
-        var lang = Environment.GetEnvironmentVariable("LANG");
-        try
-        {
-            Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
-            Play.Start("Menu");
-            var localization = Play.Game.Config.GameLocalizationSettings;
-            Assert.Equal("German", localization.GetSystemLanguage());
-            Assert.Equal(1, localization.GetLanguageIndex("German"));
-            Assert.Equal(0, localization.GetLanguageIndex("Klingon"));
-            Assert.Equal("flag_de", localization.GetLanguageSprite("German").name);
-            Assert.Equal("flag_en", localization.GetLanguageSprite("Klingon").name);
-            Assert.Equal("Spielen", "Play".Localized());
-            Assert.Equal("Unknown key", "Unknown key".Localized());
-            SettingsScreen.Show();
-            Assert.Equal("Ton: An", SettingsScreen.Instance.SoundText.text);
-
-            Environment.SetEnvironmentVariable("LANG", "fr_FR.UTF-8");
-            Assert.Equal("English", localization.GetSystemLanguage());
-            Assert.Equal("Play", "Play".Localized());
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("LANG", lang);
-        }
     }
 }

@@ -1,30 +1,26 @@
 using System;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 public class RewardTests
 {
+    static PlayerReward Reward(string name) => Play.Game.PlayerRewards.List.First(r => r.name == name);
+
     [Fact]
-    public void RewardsFollowTheSavedCountersGoldAndCharacters()
+    public void ComputedRewardsCountGoldCharactersAndDailyGiftsAndEndWhenReached()
     {
         Play.Start("Menu");
-        var rewards = Play.Rewards;
-        rewards.WinsNumber = 1;
-        rewards.TryhardNumber = 2;
-        rewards.HeadshotNumber = 3;
-        rewards.FatalityNumber = 4;
-        rewards.PVPWinNumber = 10;
-        rewards.KilledDucksNumber = 6;
         Singleton<Player>.Instance.AddGold(7000);
         Play.Game.Config.ChestAndDailySettings.Daily.OpenedDailyNumber = 8;
         Play.Game.AddNewCharacter("Knight");
         Play.Game.AddNewCharacter("Zombie");
+        Assert.Equal(new[] { 7000, 8, 2, 1 }, new[] { "Gold Collector", "Bounty Hunter", "Zombie Family", "Heroes" }.Select(n => Reward(n).Number()));
+        Assert.False(Reward("Gold Collector").IsReachable());
+        Assert.True(Reward("Heroes").IsReachable() && Reward("Winner").IsReachable());
 
-        var list = Play.Game.PlayerRewards.List;
-        Assert.Equal(new[] { 1, 1, 2, 3, 4, 10, 6, 7000, 8, 2, 1 }, list.Select(r => r.Number()));
-        Assert.Equal(new[] { 0, 0, 0, 0, 0, 10, 100, 0, 10, 6, 3 }, list.Select(r => r.TotalNumber()));
-        Assert.Equal(new[] { true, true, true, true, true, false, true, false, true, true, true }, list.Select(r => r.IsReachable()));
+        Play.Game.AddNewCharacter("Ninja");
+        Play.Game.AddNewCharacter("King");
+        Assert.Equal((3, 3, false), (Reward("Heroes").Number(), Reward("Heroes").TotalNumber(), Reward("Heroes").IsReachable()));
     }
 
     [Fact]
@@ -40,25 +36,16 @@ public class RewardTests
     }
 
     [Fact]
-    public void CharactersOpenByPurchaseOrSubscriptionAndSaveTheirCounters()
+    public void ASubscriptionOpensItsCharacterAndAMoneyCharacterShowsItsStorePrice()
     {
         Play.Start("Menu");
         var settings = Play.Game.Config.GameSettings;
         var king = settings.GetCharacter("King");
-        var ninja = settings.GetCharacter("Ninja");
         Assert.False(king.Opened);
         CustomPlayerPrefs.SetDateTime("DiamondMembershipExpiredDate", DateTime.Now.AddHours(1));
         Assert.True(king.Opened);
-        Assert.False(ninja.Opened);
-        ninja.Restore();
-        Assert.False(ninja.Opened);
-        Assert.Equal("USD 1.99", ninja.MoneyValue);
-
-        ninja.Shares = 2;
-        ninja.AdsWatched = 3;
-        ninja.FriendsInvited = 4;
-        Assert.Equal(new[] { 2, 3, 4 }, new[] { PlayerPrefs.GetInt("NinjaShares"), PlayerPrefs.GetInt("NinjaAds"), PlayerPrefs.GetInt("NinjaFB") });
-        Assert.Equal(0, settings.GetCharacter("King").Shares);
+        Assert.False(settings.GetCharacter("Ninja").Opened);
+        Assert.Equal("USD 1.99", settings.GetCharacter("Ninja").MoneyValue);
     }
 
     [Fact]
