@@ -1,5 +1,6 @@
 // Stand-in for the rest of the Unity engine the game touches: input, camera, screen, time, the
-// application, saved preferences, resources, logging, scenes, audio, art and the script attributes.
+// application, saved preferences, resources, logging, scenes, audio, art, the script attributes, events
+// and the editor's wiring of their persistent listeners.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -189,7 +190,7 @@ namespace UnityEngine
     /// </summary>
     public class Animator : Behaviour
     {
-        public const float ClipLength = 1f;
+        const float ClipLength = 1f;
         public readonly List<string> Triggers = new List<string>();
         public readonly Dictionary<string, bool> Bools = new Dictionary<string, bool>();
         /// <summary>The animation events of the clip each trigger's state plays; set by the host.</summary>
