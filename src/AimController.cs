@@ -166,6 +166,7 @@ public class AimController : MonoBehaviour
     {
         _tutorialAngle = 85f;
         _tutorialTrajectoryReady = false;
+        _best_shot = Vector3.zero;
     }
 
 
@@ -203,6 +204,7 @@ public class AimController : MonoBehaviour
                     if (_lastCollider.transform.parent.gameObject.name == aim_name)
                     {
                         _best_shot = direction;
+                        _tutorialPower = direction.magnitude / (ForceMult * MaxPower);
                         // Once ready, later calls return at once, so the found shot stays fixed
                         // until FindBestShotInit resets the search.
                         _tutorialTrajectoryReady = true;
@@ -336,10 +338,7 @@ public class AimController : MonoBehaviour
             _touch_distance = StartPosition - ConvertPosition(touch_position);
 
             var clapmped = Mathf.Clamp(_touch_distance.magnitude, MinDistance, MaxDistance);
-            // The clamped distance is divided by the range width, not offset by MinDistance, so
-            // with defaults the lerp factor runs from 0.11 to 1.11 and Lerp caps it at 1; MaxPower
-            // is reached before MaxDistance.
-            float power = Mathf.Lerp(MinPower, MaxPower, clapmped / (MaxDistance - MinDistance));
+            float power = Mathf.Lerp(MinPower, MaxPower, (clapmped - MinDistance) / (MaxDistance - MinDistance));
 
             AimPosition = _touch_distance.normalized * power;
 
@@ -503,7 +502,7 @@ public class AimController : MonoBehaviour
         }
         else
         {
-            var AimAngle = Vector3.Angle(Vector3.zero, BestShot);
+            var AimAngle = 180f / (float)Math.PI * Mathf.Atan2(BestShot.x, BestShot.y);
             CurrentCharacter.SetAim(true, AimAngle);
             CurrentCharacter.Fire(BestShot, TutorialPower, AimAngle);
 

@@ -32,7 +32,7 @@ public class ChestConfiguration
 		foreach (var chestItemConfiguration in Items)
 		{
 			sum += chestItemConfiguration.Probability;
-			if(rand < sum)
+			if(rand <= sum)
 			{
 				itemToChose = chestItemConfiguration.Item;
 				break;

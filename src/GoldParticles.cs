@@ -42,7 +42,7 @@ public class GoldParticles : MonoBehaviour
 
     private void OnGoldUpdated(int value, int difference)
     {
-        if (value <= 0)
+        if (difference <= 0)
             return;
         
         PlayEffect();

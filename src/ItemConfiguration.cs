@@ -111,7 +111,8 @@ public class ItemConfiguration
             {
                 var realCharacterData = Singleton<GameManager>.Instance.Config.GameSettings.GetCharacter(RealName);
                 // Uses the localized Title when set, otherwise the raw Name.
-                return realCharacterData.Title != string.Empty ? realCharacterData.Title.Localized() : realCharacterData.Name;
+                if (realCharacterData)
+                    return realCharacterData.Title != string.Empty ? realCharacterData.Title.Localized() : realCharacterData.Name;
             }
             if (RealItemType == ItemType.Chest)
             {
@@ -151,7 +152,8 @@ public class ItemConfiguration
                 {
                     // Unlocks the character resolved by CheckPlayer, not the group Name.
                     Singleton<GameManager>.Instance.AddNewCharacter(RealName);
-                    Singleton<SoundManager>.Instance.PlayEffect(new[] {
+                    if (mute_sounds == false)
+                        Singleton<SoundManager>.Instance.PlayEffect(new[] {
                         Singleton<GameManager>.Instance.Config.GameSettings.Wow1Sound,
                         Singleton<GameManager>.Instance.Config.GameSettings.Wow2Sound });
                 }

@@ -224,7 +224,8 @@ public class MainMenuButton : MonoBehaviour
             SkeletonAnimation.gameObject.GetComponent<MeshRenderer>().sortingOrder = 0;
         }
         LabelText.text = LabelTextString;
-        PlayAnimator.enabled = false;
+        if (PlayAnimator != null)
+            PlayAnimator.enabled = false;
         SetEnabled(true);
     }
 

@@ -42,7 +42,7 @@ public class BattleTests
         Play.Start("Battle", setup: () => Play.Game.MatchConfig.Bot.StartDifficultyMin = Play.Game.MatchConfig.Bot.StartDifficultyMax = 1f);
         var log = Play.Log(() =>
         {
-            Program.Drag(640, 360, 482, 202);
+            Program.Drag(640, 360, 460, 180);
             Program.Run(1.1f);
         });
         Assert.Contains("Player throws: Bot hit", log);
@@ -133,7 +133,9 @@ public class BattleTests
         Assert.NotEqual(Vector3.zero, aim.BestShot);
         Assert.NotEmpty(aim.TutorialTrajectory.Points);
 
+        Battle.PlayerB.transform.position += new Vector3(2f, 0f, 0f);
         var log = Play.Log(() => Object.FindObjectOfType<CharacterDebugController>().FireBestShot());
         Assert.Contains("Player throws: Bot head hit", log);
+        Assert.InRange(Battle.PlayerA.AimAngle, 1f, 85f);
     }
 }

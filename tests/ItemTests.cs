@@ -30,6 +30,7 @@ public class ItemTests
         item.CheckPlayer();
         Assert.Equal("Knight", item.RealName);
         Assert.Equal(ItemType.Character, item.RealItemType);
+        Assert.Equal("Heroes", new ItemConfiguration { ItemType = ItemType.Character, Name = "Heroes" }.GameTitle);
         Assert.Contains("Sound: wow", Play.Log(() => item.GiveToPlayer()));
         Assert.True(Play.Game.Config.GameSettings.GetCharacter("Knight").Opened);
 

@@ -36,7 +36,11 @@ public class MenuTests
         var birds = ModeButton(MainMenuButton.MainMenuButtonType.Birds);
         Assert.False(birds.Button.interactable);
         Assert.Equal("0/3 Wins", birds.LabelText.text);
-        Assert.Equal("Play", ModeButton(MainMenuButton.MainMenuButtonType.Play).LabelText.text);
+        var play = ModeButton(MainMenuButton.MainMenuButtonType.Play);
+        Assert.Equal("Play", play.LabelText.text);
+        play.PlayAnimator = null;
+        play.gameObject.SetActive(false);
+        Assert.DoesNotContain("Exception", Play.Log(() => play.gameObject.SetActive(true)));
     }
 
     [Fact]

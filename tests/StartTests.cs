@@ -7,8 +7,8 @@ public class StartTests
     {
         Play.Start("Menu", newPlayer: true);
         Assert.True(BattleManager.Instantiated);
-        var log = Play.Type("drag 640 360 482 202", "wait 2", "drag 640 360 482 202", "wait 2", "drag 640 360 482 202", "wait 2",
-            "drag 640 360 482 202", "wait 2", "drag 640 360 482 202", "wait 1");
+        var log = Play.Type("drag 640 360 460 180", "wait 2", "drag 640 360 460 180", "wait 2", "drag 640 360 460 180", "wait 2",
+            "drag 640 360 460 180", "wait 2", "drag 640 360 460 180", "wait 1");
         Assert.Contains("End tutorial step 2", log);
         Assert.NotNull(EndGameScreen.Instance);
         Assert.Contains("[PlayButton]", Play.Type("back", "screen"));
