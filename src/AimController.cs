@@ -411,13 +411,13 @@ public class AimController : MonoBehaviour
 
         // Fixed reference canvas size; positions assume the UI is laid out for 1280x720 with
         // centre anchoring.
-        var yo = new Vector2(640f, 360f);
+        var halfCanvasSize = new Vector2(640f, 360f);
 
         var diff =  CurrentCharacter.SpineController.transform.position - _camera.transform.position + new Vector3(0, 1.5f, 0);
 
         Vector2 CharacterScreenPosition = new Vector2(
-            yo.x * diff.x / (2f * _camera.orthographicSize * _camera.aspect),
-            yo.y * diff.y / (2f * _camera.orthographicSize)
+            halfCanvasSize.x * diff.x / (2f * _camera.orthographicSize * _camera.aspect),
+            halfCanvasSize.y * diff.y / (2f * _camera.orthographicSize)
                     );
 
         AimPanel.gameObject.SetActive(true);

@@ -401,25 +401,25 @@ public class AnalyticsManager : Singleton<AnalyticsManager>
 
         // The receipt is expected as JSON whose Payload holds another JSON with json and signature
         // fields, the shape used for Google Play receipts.
-        var dict = UnityEngine.Purchasing.MiniJson.JsonDecode(product.receipt) as Dictionary<string, object>;
+        var receiptDict = UnityEngine.Purchasing.MiniJson.JsonDecode(product.receipt) as Dictionary<string, object>;
         double price = 0;
         // Parses the localized price string; a string with a currency symbol fails and leaves
         // price at 0.
         double.TryParse(localizedPrice, out price);
         // An unreadable receipt is still reported to attribution, without receipt data or
         // signature.
-        if (dict == null)
+        if (receiptDict == null)
         {
             CompletedAndroidPurchase(productIdentifier, ISOCurrencyCode, 1, price, null, null);
             Debug.Log("RegisterTenjinIAP Invalid Receipt: " + product.receipt);
             return;
         }
 
-        var payload = (string)dict["Payload"];
+        var payload = (string)receiptDict["Payload"];
 
-        var dict2 = UnityEngine.Purchasing.MiniJson.JsonDecode(payload) as Dictionary<string, object>;
-        string json = (string)dict2["json"];
-        string signature = (string)dict2["signature"];
+        var payloadDict = UnityEngine.Purchasing.MiniJson.JsonDecode(payload) as Dictionary<string, object>;
+        string json = (string)payloadDict["json"];
+        string signature = (string)payloadDict["signature"];
 
         CompletedAndroidPurchase(productIdentifier, ISOCurrencyCode, 1, price, json, signature);
     }

@@ -265,10 +265,10 @@ public class MainMenuScreen : SimpleMenu<MainMenuScreen>
 
         // The instance is read before Show so a newly created screen can be told apart from a
         // reused one.
-        var darkScreenInstance = NoAdsScreen.Instance;
+        var noAdsScreenInstance = NoAdsScreen.Instance;
         NoAdsScreen.Show();
 
-        var isNewScreen = darkScreenInstance == null;
+        var isNewScreen = noAdsScreenInstance == null;
 
         // The purchase handler is attached only to a new screen instance, so repeated presses do
         // not stack duplicate handlers.

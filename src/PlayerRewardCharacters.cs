@@ -27,13 +27,13 @@ public class PlayerRewardCharacters : PlayerReward
     {
         if (Characters.Count <= 0)
             return 0;
-        var num = 0;
-        foreach (var characterData1 in Characters)
+        var openedNumber = 0;
+        foreach (var characterData in Characters)
         {
-            var character = Singleton<GameManager>.Instance.Config.GameSettings.GetCharacter(characterData1.Name);
+            var character = Singleton<GameManager>.Instance.Config.GameSettings.GetCharacter(characterData.Name);
             if (character.Opened)
-                ++num;
+                ++openedNumber;
         }
-        return num;
+        return openedNumber;
     }
 }

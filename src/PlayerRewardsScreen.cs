@@ -38,9 +38,9 @@ public class PlayerRewardsScreen : MonoBehaviour
                 }
             }
 
-            var sss = GetComponentInChildren<VerticalScrollSnap>();
+            var scrollSnap = GetComponentInChildren<VerticalScrollSnap>();
             // Sets the scroll snap's starting screen to the reward count, so 5 rewards give 5.
-            sss.StartingScreen = rewards.Count;
+            scrollSnap.StartingScreen = rewards.Count;
         }
     }
 }

@@ -18,10 +18,10 @@ public class PowerClicker : MonoBehaviour
         {
             // Steps of 5 percent of MaxPower: half power gives ceil(50/5) = 10, full power gives
             // 20.
-            int num2 = Mathf.CeilToInt((Mathf.Clamp01(_aimController.AimPosition.magnitude / _aimController.MaxPower) * 100f) / 5f);
-            if (lastValue != num2)
+            int value = Mathf.CeilToInt((Mathf.Clamp01(_aimController.AimPosition.magnitude / _aimController.MaxPower) * 100f) / 5f);
+            if (lastValue != value)
             {
-                lastValue = num2;
+                lastValue = value;
             }
         }
     }
