@@ -45,7 +45,7 @@ public class AimController : MonoBehaviour
     public float TutorialPower
     { get { return _tutorialPower; } }
     private float _tutorialAngle;
-    public float TutotialAngle
+    public float TutorialAngle
     { get { return _tutorialAngle; } }
     public Trajectory TutorialTrajectory;
 
@@ -337,8 +337,8 @@ public class AimController : MonoBehaviour
         {
             _touch_distance = StartPosition - ConvertPosition(touch_position);
 
-            var clapmped = Mathf.Clamp(_touch_distance.magnitude, MinDistance, MaxDistance);
-            float power = Mathf.Lerp(MinPower, MaxPower, (clapmped - MinDistance) / (MaxDistance - MinDistance));
+            var clamped = Mathf.Clamp(_touch_distance.magnitude, MinDistance, MaxDistance);
+            float power = Mathf.Lerp(MinPower, MaxPower, (clamped - MinDistance) / (MaxDistance - MinDistance));
 
             AimPosition = _touch_distance.normalized * power;
 
@@ -490,7 +490,7 @@ public class AimController : MonoBehaviour
 
         // Runs the remaining angle steps at once, at most about 85 calls from a fresh start,
         // instead of waiting for FixedUpdate.
-        while (BestShot == Vector3.zero && TutotialAngle > 0)
+        while (BestShot == Vector3.zero && TutorialAngle > 0)
         {
             FindBestShot();
         }

@@ -499,7 +499,7 @@ public class AnalyticsManager : Singleton<AnalyticsManager>
     {
     }
 
-    public void RewardsRecievedEvent(int count)
+    public void RewardsReceivedEvent(int count)
     {
     }
 }

@@ -20,7 +20,7 @@ public class ChestConfiguration
 	public List<ItemConfiguration> GetItems()
 	{
 		List<ItemConfiguration> result = new List<ItemConfiguration>();
-		ItemConfiguration itemToChose = null;
+		ItemConfiguration itemToChoose = null;
 		float sum = 0f;
 		foreach (var chestItemConfiguration in Items)
 		{
@@ -34,7 +34,7 @@ public class ChestConfiguration
 			sum += chestItemConfiguration.Probability;
 			if(rand <= sum)
 			{
-				itemToChose = chestItemConfiguration.Item;
+				itemToChoose = chestItemConfiguration.Item;
 				break;
 			}
 		}
@@ -42,14 +42,14 @@ public class ChestConfiguration
 		foreach (var item in Items)
 		{
 		    // Compared by reference, so only the drawn entry is left out.
-		    if (item.Item != itemToChose)
+		    if (item.Item != itemToChoose)
 		    {
 		        result.Add(item.Item);
 		    }
 		}
 
 		result.Shuffle();
-		result.Insert(0, itemToChose);
+		result.Insert(0, itemToChoose);
 
         foreach (var item in result)
         {

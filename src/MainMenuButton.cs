@@ -31,7 +31,7 @@ public class MainMenuButton : MonoBehaviour
 
     public int NeedWins;
     public string LabelTextString;
-    public bool IsAreadyPressed;
+    public bool IsAlreadyPressed;
 
     void Awake()
     {
@@ -47,22 +47,22 @@ public class MainMenuButton : MonoBehaviour
             case MainMenuButtonType.Play:
                 NeedWins = 0;
                 LabelTextString = "Play".Localized();
-                IsAreadyPressed = true;
+                IsAlreadyPressed = true;
                 break;
             case MainMenuButtonType.Birds:
                 NeedWins = GameManager.Instance.Config.GameSettings.OpenDucksWins;
                 LabelTextString = "Birds".Localized();
-                IsAreadyPressed = StatisticsManager.Instance.IsDucksButtonPressed;
+                IsAlreadyPressed = StatisticsManager.Instance.IsDucksButtonPressed;
                 break;
             case MainMenuButtonType.Multiplayer:
                 NeedWins = GameManager.Instance.Config.GameSettings.OpenMultiplayerWins;
                 LabelTextString = "Online PVP".Localized();
-                IsAreadyPressed = StatisticsManager.Instance.IsMultiplayerButtonPressed;
+                IsAlreadyPressed = StatisticsManager.Instance.IsMultiplayerButtonPressed;
                 break;
             case MainMenuButtonType.Tournament:
                 NeedWins = GameManager.Instance.Config.GameSettings.OpenTournamentWins;
                 LabelTextString = "Tournament".Localized();
-                IsAreadyPressed = StatisticsManager.Instance.IsTournamentButtonPressed;
+                IsAlreadyPressed = StatisticsManager.Instance.IsTournamentButtonPressed;
                 break;
         }
     }
@@ -213,7 +213,7 @@ public class MainMenuButton : MonoBehaviour
 
     public void UnlockEndAnimation()
     {
-        if (IsAreadyPressed)
+        if (IsAlreadyPressed)
         {
             SkeletonAnimation.ClearState();
             SkeletonAnimation.gameObject.GetComponent<MeshRenderer>().sortingOrder = 1;

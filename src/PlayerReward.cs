@@ -3,7 +3,7 @@ using UnityEngine;
 public class PlayerReward : ScriptableObject
 {
     public PlayerRewardType RewardType;
-    public bool IsSnowNumber;
+    public bool IsShowNumber;
     public bool IsProgress;
     public int Coins;
 

@@ -8,7 +8,7 @@ public class PlayerRewardBountyHunter : PlayerReward
     public PlayerRewardBountyHunter()
     {
         RewardType = PlayerRewardType.BountyHunter;
-        IsSnowNumber = false;
+        IsShowNumber = false;
         IsProgress = true;
         Coins = 100;
     }

@@ -9,7 +9,7 @@ public class PlayerRewardCharacters : PlayerReward
     public PlayerRewardCharacters()
     {
         RewardType = PlayerRewardType.Characters;
-        IsSnowNumber = false;
+        IsShowNumber = false;
         IsProgress = true;
         Coins = 500;
     }

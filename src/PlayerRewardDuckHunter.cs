@@ -8,7 +8,7 @@ public class PlayerRewardDuckHunter : PlayerReward
     public PlayerRewardDuckHunter()
     {
         RewardType = PlayerRewardType.DuckHunter;
-        IsSnowNumber = false;
+        IsShowNumber = false;
         IsProgress = true;
         Coins = 100;
     }

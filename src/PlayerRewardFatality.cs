@@ -4,12 +4,12 @@ using UnityEngine;
 public class PlayerRewardFatality : PlayerReward
 {
     /// <summary>
-    /// Sets IsSnowNumber instead of IsProgress, as the count-based rewards do; pays 25 coins.
+    /// Sets IsShowNumber instead of IsProgress, as the count-based rewards do; pays 25 coins.
     /// </summary>
     public PlayerRewardFatality()
     {
         RewardType = PlayerRewardType.Fatality;
-        IsSnowNumber = true;
+        IsShowNumber = true;
         IsProgress = false;
         Coins = 25;
     }

@@ -8,7 +8,7 @@ public class PlayerRewardGladiator : PlayerReward
     public PlayerRewardGladiator()
     {
         RewardType = PlayerRewardType.Gladiator;
-        IsSnowNumber = false;
+        IsShowNumber = false;
         IsProgress = true;
         Coins = 100;
     }

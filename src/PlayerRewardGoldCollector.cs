@@ -8,7 +8,7 @@ public class PlayerRewardGoldCollector : PlayerReward
     public PlayerRewardGoldCollector()
     {
         RewardType = PlayerRewardType.GoldCollector;
-        IsSnowNumber = false;
+        IsShowNumber = false;
         IsProgress = true;
         Coins = 100;
     }

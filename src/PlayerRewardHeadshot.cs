@@ -6,7 +6,7 @@ public class PlayerRewardHeadshot : PlayerReward
     public PlayerRewardHeadshot()
     {
         RewardType = PlayerRewardType.Headshot;
-        IsSnowNumber = true;
+        IsShowNumber = true;
         IsProgress = false;
         Coins = 10;
     }

@@ -7,7 +7,7 @@ public class PlayerRewardShotSpree : PlayerReward
     {
         // Shares the Win reward type and the WinsNumber count with PlayerRewardWin.
         RewardType = PlayerRewardType.Win;
-        IsSnowNumber = true;
+        IsShowNumber = true;
         IsProgress = false;
         Coins = 100;
     }

@@ -6,7 +6,7 @@ public class PlayerRewardTryHard : PlayerReward
     public PlayerRewardTryHard()
     {
         RewardType = PlayerRewardType.TryHard;
-        IsSnowNumber = true;
+        IsShowNumber = true;
         IsProgress = false;
         Coins = 25;
     }

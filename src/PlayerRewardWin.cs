@@ -7,7 +7,7 @@ public class PlayerRewardWin : PlayerReward
     {
         // Uses the Win type, pays 100 coins, and counts from WinsNumber.
         RewardType = PlayerRewardType.Win;
-        IsSnowNumber = true;
+        IsShowNumber = true;
         IsProgress = false;
         Coins = 100;
     }

@@ -8,7 +8,7 @@ public class PlayerRewardZombieFamily : PlayerReward
     public PlayerRewardZombieFamily()
     {
         RewardType = PlayerRewardType.ZombieFamily;
-        IsSnowNumber = false;
+        IsShowNumber = false;
         IsProgress = true;
         Coins = 100;
     }
