@@ -98,7 +98,6 @@ public class AimController : MonoBehaviour
 
         Vector3 lastPosition = Vector3.zero;
 
-        Vector3 StartPosition = position;
         // The aim vector is clamped to MaxPower before ForceMult, so a longer vector than MaxPower
         // simulates the same as MaxPower.
         Vector3 AimPos = ForceMult * Vector3.ClampMagnitude(aimposition, MaxPower);
@@ -113,7 +112,7 @@ public class AimController : MonoBehaviour
         // left describing the last simulated shot.
         while (time < max_time && !is_collided)
         {
-            lastPosition = get_arc_pos(time, StartPosition, AimPos);
+            lastPosition = get_arc_pos(time, position, AimPos);
             _aimPoints.Add(lastPosition);
 
             // Stops on the first overlap with Level or Characters; _lastCollider stays null when
@@ -324,9 +323,7 @@ public class AimController : MonoBehaviour
 
         CheckBestShot();
 
-        var result = GetTouch();
-
-        if (!result)
+        if (!GetTouch())
             return;
 
         CheckTouchStarted();
@@ -360,7 +357,7 @@ public class AimController : MonoBehaviour
 
                 // Atan2 takes x before y, so the angle is measured from straight up: 0 is up, 90
                 // points right.
-                var angle = 180f / (float)Math.PI * Mathf.Atan2(AimPosition.x, AimPosition.y);
+                var angle = Mathf.Rad2Deg * Mathf.Atan2(AimPosition.x, AimPosition.y);
 
                 _angle = angle;
                 SetConvertedAngle();
@@ -502,7 +499,7 @@ public class AimController : MonoBehaviour
         }
         else
         {
-            var AimAngle = 180f / (float)Math.PI * Mathf.Atan2(BestShot.x, BestShot.y);
+            var AimAngle = Mathf.Rad2Deg * Mathf.Atan2(BestShot.x, BestShot.y);
             CurrentCharacter.SetAim(true, AimAngle);
             CurrentCharacter.Fire(BestShot, TutorialPower, AimAngle);
 

@@ -448,8 +448,7 @@ public class AnalyticsManager : Singleton<AnalyticsManager>
         if (current_screen != string.Empty)
         {
             var duration = (DateTime.Now - change_time).TotalSeconds;
-            var screen = current_screen;
-            ScreenDurationEvent(screen, duration);
+            ScreenDurationEvent(current_screen, duration);
         }
         current_screen = to;
         change_time = DateTime.Now;

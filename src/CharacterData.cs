@@ -31,9 +31,7 @@ public class CharacterData : ScriptableObject
     {
         get
         {
-            var name = GameManager.GetProductLocalizedString(Name);
-
-            return name;
+            return GameManager.GetProductLocalizedString(Name);
         }
     }
 

@@ -84,8 +84,6 @@ public class ItemConfiguration
             }
             if (ItemType == ItemType.Character)
             {
-                var realCharacterData = Singleton<GameManager>.Instance.Config.GameSettings.GetCharacter(RealName);
-
                 return ItemType.Character;
             }
             if (ItemType == ItemType.Chest)
@@ -116,7 +114,7 @@ public class ItemConfiguration
             }
             if (RealItemType == ItemType.Chest)
             {
-                return string.Format("Chest").Localized();
+                return "Chest".Localized();
             }
 
             return Name;

@@ -29,7 +29,7 @@ public class PlayerRewardsScreen : MonoBehaviour
             {
                 var reward = rewards[i];
 
-                var templateInstance = Instantiate(RewardTemplate, Vector3.zero, Quaternion.identity, RewardsContextContainer.transform) as GameObject;
+                var templateInstance = Instantiate(RewardTemplate, Vector3.zero, Quaternion.identity, RewardsContextContainer.transform);
                 var playerRewardTemplate = templateInstance.GetComponent<PlayerRewardTemplate>();
 
                 if (playerRewardTemplate != null)
